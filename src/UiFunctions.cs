@@ -59,8 +59,7 @@ public class UiFunctions : MonoBehaviour
     }
     void Update()
     {
-        // GetKey is true on every frame the key is held, not just the first.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             if (Application.loadedLevel == 0)
             {
@@ -126,14 +125,14 @@ public class UiFunctions : MonoBehaviour
             case 1:
                 PlayerPrefs.SetInt("steering", 2);
                 Steering.gameObject.SetActive(false);
-                Buttons.gameObject.SetActive(true);
-                Touch.gameObject.SetActive(false);
+                Buttons.gameObject.SetActive(false);
+                Touch.gameObject.SetActive(true);
                 break;
             case 2:
                 PlayerPrefs.SetInt("steering", 0);
                 Steering.gameObject.SetActive(false);
-                Buttons.gameObject.SetActive(false);
-                Touch.gameObject.SetActive(true);
+                Buttons.gameObject.SetActive(true);
+                Touch.gameObject.SetActive(false);
                 break;
         }
     }

@@ -37,7 +37,7 @@ public class VehicleSelection : MonoBehaviour
         {
             Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID",false);
         }
-        TotalCoins = PlayerPrefs.GetInt("Coins", 0);
+        TotalCoins = PlayerPrefs.GetInt("CoinsCount", 0);
         // Vehicle 0 is always owned, so it never shows a price or buy button.
         PlayerPrefs.SetInt(BoughtVehicles[0], 1);
     }

@@ -101,8 +101,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        public static bool GetKey(KeyCode key) => held.Contains(key);
+        /// <summary>Keys that went down since the last frame; a key held on is down on its first frame only.</summary>
+        public static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
     }
 
     public static class AudioListener { public static float volume = 1; }
@@ -133,7 +134,7 @@ namespace UnityEngine
         {
             buildLevel = build;
             PlayerPrefs.values.Clear();
-            Input.held.Clear();
+            Input.down.Clear();
             Time.timeScale = 1;
             AudioListener.volume = 1;
             Advertisements.Advertisement.isInitialized = false;
@@ -149,6 +150,7 @@ namespace UnityEngine
             foreach (MonoBehaviour b in live) if (started.Add(b)) Send(b, "Start");
             foreach (MonoBehaviour b in live) Send(b, "FixedUpdate");
             foreach (MonoBehaviour b in live) Send(b, "Update");
+            Input.down.Clear();
             clock += Time.deltaTime;
             foreach (var call in invokes.Where(i => i.due <= clock).ToList())
             {
