@@ -118,7 +118,8 @@ namespace UnityEngine
 
     /// <summary>
     /// The engine's player loop: the loaded level's objects, and one frame at a time of Awake and
-    /// Start (once), FixedUpdate and Update on active objects, then due Invokes, then a level load.
+    /// Start (once), FixedUpdate, the frame's input (clicks, keys), Update on active objects, then
+    /// due Invokes, then a level load.
     /// </summary>
     public static class PlayerLoop
     {
@@ -143,12 +144,13 @@ namespace UnityEngine
             Load(0);
         }
 
-        public static void Frame()
+        public static void Frame(Action input = null)
         {
             List<MonoBehaviour> live = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
             foreach (MonoBehaviour b in live) if (awoken.Add(b)) Send(b, "Awake");
             foreach (MonoBehaviour b in live) if (started.Add(b)) Send(b, "Start");
             foreach (MonoBehaviour b in live) Send(b, "FixedUpdate");
+            input?.Invoke();
             foreach (MonoBehaviour b in live) Send(b, "Update");
             Input.down.Clear();
             clock += Time.deltaTime;
