@@ -85,7 +85,7 @@ namespace UnityEngine
     public static class Application
     {
         public static int loadedLevel;
-        public static int? levelToLoad;
+        internal static int? levelToLoad;
         public static void LoadLevel(int index) { levelToLoad = index; }
         public static void OpenURL(string url) { Console.WriteLine("Application: opens " + url); }
         public static void Quit() { Console.WriteLine("Application: quits"); }

@@ -192,7 +192,10 @@ public class JobTests
     public void Job13_Goal_PaysFreezesAndUnlocks_OncePerMission_ReplayKeepsCount()
     {
         PlayerPrefs.SetInt("missionCompletedCount", 3);
-        Run("SelectMission 3", "SelectVehicle", "wait", "drive");
+        Run("SelectMission 3", "SelectVehicle", "wait");
+        int ads = Count("shows an");
+        Run("drive", "wait 20");
+        Assert.Equal(ads + 1, Count("shows an"));
         Assert.Equal((250, 4), (Pref("CoinsCount"), Pref("missionCompletedCount")));
         Assert.True(Active("Mission3Done"));
         Assert.Equal(RigidbodyConstraints.FreezeAll, Find("Car").GetComponent<Rigidbody>().constraints);
