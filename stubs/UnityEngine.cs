@@ -140,7 +140,6 @@ namespace UnityEngine
             AudioListener.volume = 1;
             Advertisements.Advertisement.isInitialized = false;
             Advertisements.Advertisement.result = Advertisements.ShowResult.Finished;
-            Application.levelToLoad = null;
             Load(0);
         }
 
