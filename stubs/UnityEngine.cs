@@ -127,7 +127,7 @@ namespace UnityEngine
         public static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<(MonoBehaviour behaviour, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static float clock;
-        static readonly HashSet<Component> awoken = new HashSet<Component>(), started = new HashSet<Component>();
+        static readonly HashSet<Component> started = new HashSet<Component>();
         static Action<int> buildLevel;
 
         /// <summary>Starts a fresh run of the game: stored values and engine state as at launch, level 0.</summary>
@@ -146,8 +146,9 @@ namespace UnityEngine
         public static void Frame(Action input = null)
         {
             List<MonoBehaviour> live = objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour b in live) if (awoken.Add(b)) Send(b, "Awake");
-            foreach (MonoBehaviour b in live) if (started.Add(b)) Send(b, "Start");
+            List<MonoBehaviour> fresh = live.Where(b => started.Add(b)).ToList();
+            foreach (MonoBehaviour b in fresh) Send(b, "Awake");
+            foreach (MonoBehaviour b in fresh) Send(b, "Start");
             foreach (MonoBehaviour b in live) Send(b, "FixedUpdate");
             input?.Invoke();
             foreach (MonoBehaviour b in live) Send(b, "Update");
@@ -165,7 +166,6 @@ namespace UnityEngine
         {
             objects.Clear();
             invokes.Clear();
-            awoken.Clear();
             started.Clear();
             Application.levelToLoad = null;
             Application.loadedLevel = level;
