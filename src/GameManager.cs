@@ -41,7 +41,11 @@ public class GameManager : MonoBehaviour {
         LoadImage.gameObject.SetActive(true);
         // Cleared before the reload so box checks can fail the next mission again.
         MissionCompletion.MissionDoneCheck = false;
-        MissionSelection.missionNo++;
+        // The last mission is replayed, as missionNo must stay below Missions.Length.
+        if (MissionSelection.missionNo < Missions.Length - 1)
+        {
+            MissionSelection.missionNo++;
+        }
         Application.LoadLevel(Application.loadedLevel);
     }
     public void ShowInterstitial()

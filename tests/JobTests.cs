@@ -213,6 +213,8 @@ public class JobTests
         Assert.True(Active("Mission1"));
         Run("drop", "wait");
         Assert.True(Active("MissionFailed"));
+        Run("Home", "SelectMission 9", "SelectVehicle", "wait", "drive", "NextMission", "wait");
+        Assert.Equal((9, true), (MissionSelection.missionNo, Active("Mission9")));
     }
 
     [Fact]
