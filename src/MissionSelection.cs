@@ -37,8 +37,8 @@ public class MissionSelection : MonoBehaviour
 		
         int completedMissionNo = PlayerPrefs.GetInt("missionCompletedCount", 0);       
         // The bound is inclusive, so one mission past the completed count is unlocked. A count of
-        // 2 enables buttons 0 to 2, so missionBtns needs completed count + 1 entries.
-        for (int i = 0; i <= completedMissionNo; i++)
+        // 2 enables buttons 0 to 2; once every mission is done, all buttons are enabled.
+        for (int i = 0; i <= completedMissionNo && i < missionBtns.Length; i++)
         {
             missionBtns[i].interactable = true;
         }

@@ -38,6 +38,9 @@ public class JobTests
         Run("SelectMission 0", "MainMenu", "wait");
         Assert.Equal(0, Application.loadedLevel);
         Assert.Equal(1, Count("Unity Ads: shows an ad"));
+        PlayerPrefs.SetInt("missionCompletedCount", 10);
+        Run("SelectMission 0", "MainMenu", "wait");
+        Assert.DoesNotContain("Exception", output.ToString());
     }
 
     [Fact]
