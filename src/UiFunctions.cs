@@ -67,7 +67,11 @@ public class UiFunctions : MonoBehaviour
             }
             else
             {
-                // Any scene other than 0 goes straight back to the main menu.
+                // Any scene other than 0 goes straight back to the main menu, with the same resets
+                // as Home.
+                GameManager.GameOver = false;
+                MissionCompletion.MissionDoneCheck = false;
+                Time.timeScale = 1;
                 Application.LoadLevel(0);
             }
         }

@@ -98,6 +98,8 @@ public class JobTests
         Assert.Equal(0, Application.loadedLevel);
         Run("SelectMission 0", "SelectVehicle", "Escape");
         Assert.Equal(0, Application.loadedLevel);
+        Run("SelectMission 0", "SelectVehicle", "wait", "drop", "Pause", "Escape", "SelectMission 1", "SelectVehicle", "wait");
+        Assert.Equal((1f, false), (Time.timeScale, Active("MissionFailed")));
         Run("Quit");
         Assert.Equal(1, Count("Application: quits"));
     }
