@@ -8,12 +8,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job (numbered as in the jobs list), each typing commands into the example's scenes; then the rules they rest on.</summary>
-public class JobTests
+/// <summary>One test a job, each typing commands into the example's scenes; then the rules they rest on.</summary>
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public GameTests()
     {
         MissionSelection.FirstTime = true;
         MissionSelection.missionNo = 0;
@@ -30,7 +30,7 @@ public class JobTests
     int Count(string text) => output.ToString().Split('\n').Count(l => l.Contains(text));
 
     [Fact]
-    public void Job01_MenuStart_UnlocksReachedMissions_AndShowsOpeningAdOncePerRun()
+    public void MenuStart_UnlocksReachedMissions_AndShowsOpeningAdOncePerRun()
     {
         PlayerPrefs.SetInt("missionCompletedCount", 2);
         Run("wait");
@@ -44,7 +44,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_SelectMission_StoresIt_AndLoadsTheShop()
+    public void SelectMission_StoresIt_AndLoadsTheShop()
     {
         GameObject loadImage = Find("LoadImage");
         Run("SelectMission 2");
@@ -55,7 +55,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job03_AudioToggle_MutesThenUnmutes()
+    public void AudioToggle_MutesThenUnmutes()
     {
         Run("wait", "AudioToggle");
         Assert.Equal((1, 0f, true, false), (Pref("music"), AudioListener.volume, Active("soundOffImage"), Active("soundOnImage")));
@@ -64,7 +64,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_Steering_CyclesModes_ShowingTheStoredModesIcon()
+    public void Steering_CyclesModes_ShowingTheStoredModesIcon()
     {
         Run("wait");
         foreach ((int mode, string icon) in new[] { (1, "Steering"), (2, "Touch"), (0, "Buttons") })
@@ -90,7 +90,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_Escape_OpensQuitPanelInMenu_ElseGoesToMenu_AndQuitQuits()
+    public void Escape_OpensQuitPanelInMenu_ElseGoesToMenu_AndQuitQuits()
     {
         Run("Escape");
         Assert.True(Active("QuitPanel"));
@@ -116,7 +116,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_RateUsAndMoreGames_OpenTheLink()
+    public void RateUsAndMoreGames_OpenTheLink()
     {
         Run("RateUs https://example.org/rate", "MoreGames https://example.org/more");
         Assert.Equal(1, Count("Application: opens https://example.org/rate"));
@@ -124,7 +124,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_Browse_WrapsAndShowsPriceCoinsAndButtons()
+    public void Browse_WrapsAndShowsPriceCoinsAndButtons()
     {
         PlayerPrefs.SetInt("CoinsCount", 700);
         Run("SelectMission 0", "PreviousVehicle");
@@ -139,7 +139,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_BuyVehicle_PaysAndOwns_OrOpensNotEnoughCoins()
+    public void BuyVehicle_PaysAndOwns_OrOpensNotEnoughCoins()
     {
         PlayerPrefs.SetInt("CoinsCount", 1200);
         Run("SelectMission 0", "NextVehicle", "NextVehicle", "BuyVehicle");
@@ -151,7 +151,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_FreeCoins_PaysForAFinishedAdOnly_ButtonShowsWhileAdReady()
+    public void FreeCoins_PaysForAFinishedAdOnly_ButtonShowsWhileAdReady()
     {
         PlayerPrefs.SetInt("CoinsCount", 350);
         Run("SelectMission 0", "ShowUnityAd");
@@ -166,7 +166,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_SelectVehicle_LoadsTheMission_MainMenuLoadsTheMenu()
+    public void SelectVehicle_LoadsTheMission_MainMenuLoadsTheMenu()
     {
         Run("SelectMission 0", "NextVehicle", "SelectVehicle");
         Assert.Equal((1, 2), (Pref("SelectedVehicle"), Application.loadedLevel));
@@ -175,14 +175,14 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_MissionStart_ActivatesTheChosenMissionOnly()
+    public void MissionStart_ActivatesTheChosenMissionOnly()
     {
         Run("SelectMission 3", "SelectVehicle", "wait");
         Assert.Equal(new[] { "Mission3" }, Enumerable.Range(0, 10).Select(i => "Mission" + i).Where(Active));
     }
 
     [Fact]
-    public void Job12_BoxLost_FailsTheMissionOnce_AndAGoalAfterPaysNothing()
+    public void BoxLost_FailsTheMissionOnce_AndAGoalAfterPaysNothing()
     {
         Run("SelectMission 0", "SelectVehicle", "wait");
         int before = Count("AdmobAd: shows an interstitial");
@@ -194,7 +194,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_Goal_PaysFreezesAndUnlocks_OncePerMission_ReplayKeepsCount()
+    public void Goal_PaysFreezesAndUnlocks_OncePerMission_ReplayKeepsCount()
     {
         PlayerPrefs.SetInt("missionCompletedCount", 3);
         Run("SelectMission 3", "SelectVehicle", "wait");
@@ -211,7 +211,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_NextMission_ReloadsWithTheNextMission_WhichCanFailAgain()
+    public void NextMission_ReloadsWithTheNextMission_WhichCanFailAgain()
     {
         Run("SelectMission 0", "SelectVehicle", "wait", "drive", "NextMission", "wait");
         Assert.Equal((1, 2), (MissionSelection.missionNo, Application.loadedLevel));
@@ -223,7 +223,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_PauseResumeRestartHome()
+    public void PauseResumeRestartHome()
     {
         Run("SelectMission 0", "SelectVehicle", "wait", "Pause");
         Assert.Equal(0, Time.timeScale);
