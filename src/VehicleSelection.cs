@@ -243,7 +243,7 @@ public class VehicleSelection : MonoBehaviour
     {
 
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
 
         if (Advertisement.IsReady(zone)&& Advertisement.isInitialized)
         {
@@ -256,7 +256,7 @@ public class VehicleSelection : MonoBehaviour
     /// Only a finished advert pays. For example, 350 coins becomes 500, while skipped or failed
     /// adverts grant nothing.
     /// </summary>
-    void AdCallbackhanler(ShowResult optionsResult)
+    void AdCallbackHandler(ShowResult optionsResult)
     {
         switch (optionsResult)
         {
